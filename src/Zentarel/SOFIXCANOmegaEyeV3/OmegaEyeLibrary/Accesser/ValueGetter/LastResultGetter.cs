@@ -1,6 +1,6 @@
 using CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Exceptions;
 using CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Feature;
-using Velrano.Communication.ZENTAREL.SOFIXCAN.OmegaEye.Client.V3.Command;
+using Sncl.Communication.ZENTAREL.SOFIXCAN.OmegaEye.Client.V3.Command;
 using System;
 
 namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Accesser.ValueGetter
@@ -24,7 +24,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Accesser.ValueGetter
 
             source.CancelAfter(connectorGetter().Timeout);
 
-            Velrano.Communication.ZENTAREL.SOFIXCAN.OmegaEye.Client.V3.Response.GetMeasurementDataResponse res;
+            Sncl.Communication.ZENTAREL.SOFIXCAN.OmegaEye.Client.V3.Response.GetMeasurementDataResponse res;
             try
             {
                 res = cmd.ExecuteAsync(connectorGetter().ClientGetFunc(), settingNumber, source.Token).Result;
