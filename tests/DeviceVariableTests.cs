@@ -58,11 +58,6 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Tests
             return controller;
         }
 
-        private static void AssertError(int expected, Action action)
-        {
-            Assert.Equal(expected, Assert.ThrowsAny<Exception>(action).HResult);
-        }
-
         [Fact]
         public void StatusIsTheStateTextAsSent()
         {
@@ -91,7 +86,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Tests
         public void SettingTheDeviceLacksIsItsHttpStatus()
         {
             var variable = Connect(device.Port).AddVariable("RESULTS", "SettingId=4");
-            AssertError(unchecked((int)0x80100194), () => _ = variable.Value);
+            OmegaEyeControllerTests.AssertError(ProviderErrorCode.DeviceError | (ProviderErrorCode)404, () => _ = variable.Value);
         }
 
         [Fact]
@@ -102,7 +97,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Tests
             Assert.NotNull(variable.Value);
 
             controller.Disconnect();
-            AssertError((int)ProviderErrorCode.CommunicationError, () => _ = variable.Value);
+            OmegaEyeControllerTests.AssertError(ProviderErrorCode.CommunicationError, () => _ = variable.Value);
         }
 
         [Fact]
@@ -113,7 +108,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Tests
             try
             {
                 var variable = Connect(((IPEndPoint)listener.LocalEndpoint).Port, ",Timeout=200").AddVariable("@STATUS", "");
-                AssertError((int)ProviderErrorCode.TimeoutError, () => _ = variable.Value);
+                OmegaEyeControllerTests.AssertError(ProviderErrorCode.TimeoutError, () => _ = variable.Value);
             }
             finally
             {
@@ -125,7 +120,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Tests
         public void NothingListeningIsCommunicationError()
         {
             var variable = Connect(FreePort()).AddVariable("LAST_RESULT", "SettingId=3");
-            AssertError((int)ProviderErrorCode.CommunicationError, () => _ = variable.Value);
+            OmegaEyeControllerTests.AssertError(ProviderErrorCode.CommunicationError, () => _ = variable.Value);
         }
     }
 }

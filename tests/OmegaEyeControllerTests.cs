@@ -15,7 +15,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Tests
             return controller;
         }
 
-        private static void AssertError(ProviderErrorCode expected, Action action)
+        internal static void AssertError(ProviderErrorCode expected, Action action)
         {
             Assert.Equal((int)expected, Assert.ThrowsAny<Exception>(action).HResult);
         }
