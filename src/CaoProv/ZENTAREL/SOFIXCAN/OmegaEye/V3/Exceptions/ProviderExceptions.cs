@@ -9,7 +9,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Exceptions
     public class ProviderNotSettableVariableException : ProviderException
     {
         public ProviderNotSettableVariableException(string variableName)
-            : base(unchecked((int)0x80110302), $"\"{variableName}\" is not settable variable.")
+            : base((int)ProviderErrorCode.NotSettableVariable, $"\"{variableName}\" is not settable variable.")
         {
         }
 
@@ -23,12 +23,12 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Exceptions
         public const string MessageFormat = "An error occurred during communication. [Details={0}]";
 
         public ProviderCommunicationErrorException(Exception innerException)
-            : base(unchecked((int)0x80111001), string.Format(MessageFormat, innerException.Message), innerException)
+            : base((int)ProviderErrorCode.CommunicationError, string.Format(MessageFormat, innerException.Message), innerException)
         {
         }
 
         public ProviderCommunicationErrorException(string detailMessage)
-           : base(unchecked((int)0x80111001), string.Format(MessageFormat, detailMessage))
+           : base((int)ProviderErrorCode.CommunicationError, string.Format(MessageFormat, detailMessage))
         {
         }
 
@@ -42,7 +42,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Exceptions
         public const string MessageFormat = "HTTP status code other than normal received. [Status={0}]";
 
         public ProviderHttpResponseException(int status)
-            : base(unchecked((int)0x80100000 | status), string.Format(MessageFormat, status))
+            : base((int)ProviderErrorCode.DeviceError | status, string.Format(MessageFormat, status))
         {
         }
 
@@ -59,7 +59,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Exceptions
         public const string MessageFormat = "An unsupported variable name was specified. [Variable name={0}]";
 
         public ProviderInvalidVariableNameException(string variableName)
-            : base(unchecked((int)0x80110301), string.Format(MessageFormat, variableName))
+            : base((int)ProviderErrorCode.InvalidVariableName, string.Format(MessageFormat, variableName))
         {
         }
 
@@ -76,7 +76,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Exceptions
         public const string MessageFormat = "\"{0}\" option valid value is between {1} and {2} [Actual={3}]";
 
         public ProviderOutofRangeOptionException(string optionName, object actual, object min, object max)
-            : base(unchecked((int)0x80110003), string.Format(MessageFormat, optionName, min, max, actual))
+            : base((int)ProviderErrorCode.OutofRangeOptionValue, string.Format(MessageFormat, optionName, min, max, actual))
         {
         }
 
@@ -94,12 +94,12 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Exceptions
         public const string DetailMessageFormat = "An invalid  \"{0}\" option is specified. [Specified value={1}]. {2}";
 
         public ProviderInvalidOptionTypeException(string optionName, object specifiedValue)
-            : base(unchecked((int)0x80110002), string.Format(MessageFormat, optionName, specifiedValue))
+            : base((int)ProviderErrorCode.InvalidOptionType, string.Format(MessageFormat, optionName, specifiedValue))
         {
         }
 
         public ProviderInvalidOptionTypeException(string optionName, object specifiedValue, Exception innerException)
-            : base(unchecked((int)0x80110002), string.Format(DetailMessageFormat, optionName, specifiedValue, innerException.Message), innerException)
+            : base((int)ProviderErrorCode.InvalidOptionType, string.Format(DetailMessageFormat, optionName, specifiedValue, innerException.Message), innerException)
         {
         }
 
@@ -116,7 +116,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Exceptions
         public const string MessageFormat = "Timeout occurred. [Timeout(ms)={0}]";
 
         public ProviderTimeoutException(int timeout)
-            : base(unchecked((int)0x80111002), string.Format(MessageFormat, timeout))
+            : base((int)ProviderErrorCode.TimeoutError, string.Format(MessageFormat, timeout))
         {
         }
 
@@ -133,7 +133,7 @@ namespace CaoProv.ZENTAREL.SOFIXCAN.OmegaEye.V3.Exceptions
         public const string MessageFormat = "The \"{0}\" option is required.";
 
         public ProviderUnspecifiedRequiredOptionException(string optionName)
-            : base(unchecked((int)0x80110001), string.Format(MessageFormat, optionName))
+            : base((int)ProviderErrorCode.UnspecifiedRequiredOption, string.Format(MessageFormat, optionName))
         {
         }
 
